@@ -62,6 +62,7 @@ public class main_game : MonoBehaviour {
 	/// 初始化。读取游戏数据、战网数据，初始化获得奖杯功能。
 	/// </summary>
 	void Start () {
+		sys.app = this;
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
@@ -279,7 +280,7 @@ public class main_game : MonoBehaviour {
 			sm.m_reward=int.Parse(ele.GetAttribute("reward"));
 			sm.m_minmap=ele.GetAttribute("min_map");
 			sm.m_round=int.Parse(ele.GetAttribute("round"));
-			XmlNodeList list=rootElement.FirstChild.SelectNodes("performance");
+			XmlNodeList list=ele.SelectNodes("performance");
 			foreach(XmlElement ele1 in list){
 				sm.m_performance.Add(float.Parse(ele1.GetAttribute("value")));
 			}
