@@ -5,13 +5,18 @@ using System;
 using UnityEngine;
 
 public class host {
+	const string USAGE = "? wait SECONDS | send OBJECT METHOD [TEXT] | type OBJECT TEXT | trigger OBJECT OTHER | show";
 	public static string m_scene = "";
 
 	public static void Main () {
 		boot ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
-			run (line);
+			try {
+				run (line);
+			} catch (Exception) {
+				Console.WriteLine (USAGE);
+			}
 		}
 	}
 
@@ -34,16 +39,16 @@ public class host {
 			for (int i = (int)Math.Round (float.Parse (w[1]) * 60); i > 0; i--) {
 				PlayerLoop.Frame (1 / 60.0f);
 			}
-		} else if (w[0] == "send" && find (w[1])) {
-			find (w[1]).SendMessage (rest[0], rest.Length > 1 ? rest[1] : null);
-		} else if (w[0] == "type" && find (w[1])) {
-			find (w[1]).GetComponent<UILabel> ().text = w.Length > 2 ? w[2] : "";
-		} else if (w[0] == "trigger" && find (w[1]) && find (w[2])) {
-			find (w[1]).SendMessage ("OnTriggerEnter", find (w[2]).GetComponent<Collider> ());
+		} else if (w[0] == "send") {
+			find (w[1])?.SendMessage (rest[0], rest.Length > 1 ? rest[1] : null);
+		} else if (w[0] == "type") {
+			find (w[1])?.GetComponent<UILabel> ().text = w.Length > 2 ? w[2] : "";
+		} else if (w[0] == "trigger") {
+			find (w[1])?.SendMessage ("OnTriggerEnter", find (w[2])?.GetComponent<Collider> ());
 		} else if (w[0] == "show") {
 			show ();
 		} else if (w[0].Length > 0) {
-			Console.WriteLine ("? wait SECONDS | send OBJECT METHOD [TEXT] | type OBJECT TEXT | trigger OBJECT OTHER | show");
+			Console.WriteLine (USAGE);
 		}
 	}
 
