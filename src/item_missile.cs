@@ -122,7 +122,7 @@ public class item_missile : MonoBehaviour {
 			float j = transform.eulerAngles.y - angle_y;
 			if(j < -180)
 			{
-				j = angle_y + 360 - transform.localEulerAngles.y ;
+				j = transform.localEulerAngles.y + 360 - angle_y;
 			}
 			if(j > 180)
 			{

@@ -61,13 +61,14 @@ public class race_tests : game_test {
 	public void missile_homes_on_the_rival_stops_it_and_explodes () {
 		race ();
 		item_missile missile = find<item_missile> ("missile");
+		find<moto> ("moto_1").transform.position = new Vector3 (-8, 0.8f, 100); // a little left: across heading 0/360
 		missile.m_player_id = 100;
 		run ("wait 0.5");
 		Assert.Equal (20, missile.transform.position.z);
 		missile.m_player_id = 0;
 		run ("wait 0.05");
 		Assert.True (missile.m_speed >= 160);
-		run ("wait 0.5");
+		run ("wait 0.6");
 		Assert.False (missile.gameObject);
 		Assert.Equal (0, find<moto> ("moto_1").m_speed);
 		Assert.Equal (100, find<moto> ("moto_0").m_speed);
