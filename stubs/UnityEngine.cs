@@ -92,7 +92,7 @@ namespace UnityEngine {
 			get { return m_euler; }
 			set { m_euler = new Vector3(wrap(value.x), wrap(value.y), wrap(value.z)); }
 		}
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
+		public Vector3 eulerAngles { get { return localEulerAngles; } }
 		public Quaternion rotation { get { return new Quaternion { m_euler = m_euler }; } set { localEulerAngles = value.m_euler; } }
 		static float wrap(float angle) { return (angle % 360 + 360) % 360; }
 	}
