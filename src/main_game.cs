@@ -255,7 +255,7 @@ public class main_game : MonoBehaviour {
 			s_moto sm=new s_moto();
 			sm.m_controllability=float.Parse(ele.GetAttribute("controllability"));
 			sm.m_speed=float.Parse(ele.GetAttribute("speed"));
-			sm.m_farce=float.Parse(ele.GetAttribute("force"));
+			sm.m_force=float.Parse(ele.GetAttribute("force"));
 			sm.m_gold=int.Parse(ele.GetAttribute("gold"));
 			sm.m_name=ele.GetAttribute("name");
 			sm.m_show_name=ele.GetAttribute("show_name");

@@ -9,7 +9,7 @@ public class s_moto  {
 	public string m_anim;
 	public float m_speed;
 	public float m_controllability;
-	public float m_farce;
+	public float m_force;
 	public int  m_gold;
 	public int m_rmb;
 }
