@@ -40,7 +40,7 @@ public class login : MonoBehaviour {
 		 // overwrites the old one exactly.
 		 FileStream fstream = new FileStream(Application.persistentDataPath + "//moto_login.dat",FileMode.OpenOrCreate,FileAccess.ReadWrite);     
 	      BinaryWriter bw=new BinaryWriter(fstream); 
-		bw.Write((Int64)m_time);  
+		bw.Write(m_time);  
         bw.Write(m_day);
         bw.Write(m_reward);
       fstream.Close();

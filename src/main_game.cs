@@ -89,7 +89,7 @@ public class main_game : MonoBehaviour {
 		// Kept across scene loads so the save data and message queue outlive each scene.
 		DontDestroyOnLoad (gameObject);
 		load ();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		Social.localUser.Authenticate(HandleAuthenticated);
 	}
@@ -319,7 +319,6 @@ public class main_game : MonoBehaviour {
 		
 		print (Application.persistentDataPath);
 		FileStream fs = new FileStream(Application.persistentDataPath+"//savemoto518.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-		BinaryWriter brw=new BinaryWriter(fs);
 		BinaryReader br=new BinaryReader(fs);
 		
 		// An empty file means a first run. The defaults set in Start are written out so later
@@ -410,7 +409,6 @@ public class main_game : MonoBehaviour {
 
 		FileStream fs = new FileStream(Application.persistentDataPath+"//savemoto518.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
 		BinaryWriter brw=new BinaryWriter(fs);
-		BinaryReader br=new BinaryReader(fs);
 		// Field order and types here define the file layout that load() reads back. Change both
 		// together.
 		brw.Write(m_select_moto);
