@@ -349,7 +349,7 @@ public class main_game : MonoBehaviour {
 				m_top_score[i]=br.ReadSingle();
 				m_top_star[i]=br.ReadInt32();
 			}
-			for(int i=0;i<m_direct_num;i++){
+			for(int i=0;i<m_moto_num;i++){
 				m_moto[i]=br.ReadInt32();
 			}
 			for(int i=0;i<m_direct_num;i++){
@@ -430,7 +430,7 @@ public class main_game : MonoBehaviour {
 			brw.Write((float)m_top_score[i]);
 			brw.Write((int)m_top_star[i]);
 		}
-		for(int i=0;i<m_direct_num;i++){
+		for(int i=0;i<m_moto_num;i++){
 			brw.Write((int)m_moto[i]);
 		}
 		for(int i=0;i<m_direct_num;i++){
