@@ -50,15 +50,15 @@ public class item_missile : MonoBehaviour {
 		{
 			// Atan only covers two quadrants. The branches below add π or 2π to put the result in
 			// the right quadrant. An AEccentricity of 1 leaves the slope unchanged.
-			float tan =Mathf.Atan((AOrigin.z - APoint.z) / (AOrigin.x - APoint.x) * AEccentricity);
+			float atan =Mathf.Atan((AOrigin.z - APoint.z) / (AOrigin.x - APoint.x) * AEccentricity);
 			if (APoint.x < AOrigin.x && APoint.z > AOrigin.z){
-				return tan + Mathf.PI;
+				return atan + Mathf.PI;
 			}else if (APoint.x < AOrigin.x && APoint.z < AOrigin.z){
-				return tan + Mathf.PI;
+				return atan + Mathf.PI;
 			}else if (APoint.x > AOrigin.x && APoint.z < AOrigin.z){
-				return tan + Mathf.PI * 2;
+				return atan + Mathf.PI * 2;
 			}else{
-				return tan;
+				return atan;
 			}
 				
 		}
@@ -74,16 +74,16 @@ public class item_missile : MonoBehaviour {
 			m_speed = 160;		
 		}
 		float min_distance = 10000.0f;
-		GameObject tmp = null;
+		GameObject nearest = null;
 		// The target search runs only once m_life is above 0.1, so the first frames fly straight.
 		for (int i=0; i<autodrome.GetInstance().m_motos.Count && m_life > 0.1f; i++) {
 			GameObject moto = autodrome.GetInstance().m_motos[i] as GameObject;
 			if (moto.GetComponent<moto>().m_player_id != m_player_id) {
 					
-					Vector3 v = moto.transform.position - transform.position ;
+					Vector3 offset = moto.transform.position - transform.position ;
 					// On contact the rider stops and m_life jumps past 5, so the missile explodes
 					// this frame.
-					if(v.magnitude < 2.0f)
+					if(offset.magnitude < 2.0f)
 					{
 						moto.GetComponent<moto>().m_speed = 0;	
 						m_life = 100.0f;
@@ -95,64 +95,64 @@ public class item_missile : MonoBehaviour {
 					if(angle_y  < 0 )
 						angle_y = 360 +angle_y;
 					float angle = Mathf.Abs(angle_y - transform.localEulerAngles.y);
-					if (v.magnitude < min_distance) {
+					if (offset.magnitude < min_distance) {
 							// Only riders within 30° of the current heading can be picked. The
 							// nearest of these wins.
 							if (angle < 30 || angle >330) {
-							tmp = moto;
-							min_distance = v.magnitude;
+							nearest = moto;
+							min_distance = offset.magnitude;
 							}
 					}
 			}
 		}
 		// If nothing qualifies, the previous target is kept.
-		if(tmp)
-			m_target_moto = tmp;
+		if(nearest)
+			m_target_moto = nearest;
 		
 		float y = transform.localEulerAngles.y;
-		Vector3 v3 = new Vector3 (0.0f, 0.0f, 0.0f);
+		Vector3 velocity = new Vector3 (0.0f, 0.0f, 0.0f);
 		if (m_target_moto) {
 			float angle_y = (float)PointToAngle(transform.position, m_target_moto.transform.position,1.0f);
 			angle_y  = -angle_y / 3.14f * 180 + 90;
 			if(angle_y  < 0 )
 				angle_y = 360 +angle_y;
 			
-			// j is the heading error wrapped into -180..180. Its sign picks the turn direction at
+			// heading_error is wrapped into -180..180. Its sign picks the turn direction at
 			// 60° per second.
-			float j = transform.eulerAngles.y - angle_y;
-			if(j < -180)
+			float heading_error = transform.eulerAngles.y - angle_y;
+			if(heading_error < -180)
 			{
-				j = transform.localEulerAngles.y + 360 - angle_y;
+				heading_error = transform.localEulerAngles.y + 360 - angle_y;
 			}
-			if(j > 180)
+			if(heading_error > 180)
 			{
-				j =  angle_y- (transform.localEulerAngles.y + 360);
+				heading_error =  angle_y- (transform.localEulerAngles.y + 360);
 			}
-			if(  j > 0)
+			if(  heading_error > 0)
 			{
 				y -= 60 * Time.deltaTime;
-			}else if( j < 0)
+			}else if( heading_error < 0)
 			{
 				y += 60 * Time.deltaTime;
 			}
 			
 			y = y % 360;
 		}
-		v3.x = (float)System.Math.Sin(y / 180 * 3.1415) * m_speed;
-		v3.z = (float)System.Math.Cos(y / 180 * 3.1415) * m_speed;
-		v3.y = 0.0f;
+		velocity.x = (float)System.Math.Sin(y / 180 * 3.1415) * m_speed;
+		velocity.z = (float)System.Math.Cos(y / 180 * 3.1415) * m_speed;
+		velocity.y = 0.0f;
 			
-			v3 *= Time.deltaTime;
+			velocity *= Time.deltaTime;
 			transform.localEulerAngles = new Vector3(0.0f,y,0.0f);
-			transform.position += v3;
-		Vector3 v_target = transform.position; 	
+			transform.position += velocity;
+		Vector3 pos = transform.position; 	
 		RaycastHit r_hit;
 		// The missile is held 0.8 above the ground hit below it. With no ground, m_life becomes 10
 		// and it explodes this frame.
-		if (Physics.Raycast(v_target, new Vector3 (0.0f, -1.0f, 0.0f), out r_hit))
+		if (Physics.Raycast(pos, new Vector3 (0.0f, -1.0f, 0.0f), out r_hit))
 		{
-			v_target.y = r_hit.point.y + 0.8f;	
-			transform.position = v_target;
+			pos.y = r_hit.point.y + 0.8f;	
+			transform.position = pos;
 		}else{
 			m_life = 10.0f;		
 		}
@@ -161,8 +161,8 @@ public class item_missile : MonoBehaviour {
 		// The missile explodes after about 5 seconds of flight.
 		if (m_life > 5.0f) {
 			GameObject prefab = Resources.Load ("unit/firexplosion") as GameObject;
-			GameObject exp = Instantiate (prefab,transform.position,transform.rotation) as GameObject;
-			Destroy(exp,1.0f);
+			GameObject explosion = Instantiate (prefab,transform.position,transform.rotation) as GameObject;
+			Destroy(explosion,1.0f);
 			Destroy (gameObject);
 			Debug.Log ("导弹爆炸");
 				}

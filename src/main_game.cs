@@ -187,32 +187,32 @@ public class main_game : MonoBehaviour {
 	public string get_time_text(int time){
 		// Only minutes mod 60 and seconds are shown, so hours are dropped. For example, 3725 gives
 		// "02:05".
-		string tt=(time/60%60).ToString();
-		if(tt.Length<2){
-			tt="0"+tt;
+		string min=(time/60%60).ToString();
+		if(min.Length<2){
+			min="0"+min;
 		}
-		string mm=(time%60).ToString();
-		if(mm.Length<2){
-			mm="0"+mm;
+		string sec=(time%60).ToString();
+		if(sec.Length<2){
+			sec="0"+sec;
 		}
-		return tt+":"+mm;
+		return min+":"+sec;
 	}
 
 	public string get_time_text_min(float time){
-		string tt=((int)(time/60)%60).ToString();
-		if(tt.Length<2){
-			tt="0"+tt;
+		string min=((int)(time/60)%60).ToString();
+		if(min.Length<2){
+			min="0"+min;
 		}
-		string mm=((int)time%60).ToString();
-		if(mm.Length<2){
-			mm="0"+mm;
+		string sec=((int)time%60).ToString();
+		if(sec.Length<2){
+			sec="0"+sec;
 		}
 		// Hundredths of a second. For example, 75.456 gives "01:15:45".
 		string ms=((int)(time*100)%100).ToString();
 		if(ms.Length<2){
 			ms="0"+ms;
 		}
-		return tt+":"+mm+":"+ms;
+		return min+":"+sec+":"+ms;
 	}
 	/// <summary>
 	/// 序列化读取游戏分数和本地排名
@@ -506,10 +506,10 @@ public class main_game : MonoBehaviour {
 			// Any other reply must be numeric or int.Parse throws. Values below 20 are queued as
 			// unlock requests, and larger ones are ignored.
 			if(int.Parse(message)<20){
-				s_message cc=new s_message();
-				cc.m_type="unlock";
-				cc.m_ints.Add(int.Parse(message));
-				sys.app.m_message.Add(cc);
+				s_message unlock=new s_message();
+				unlock.m_type="unlock";
+				unlock.m_ints.Add(int.Parse(message));
+				sys.app.m_message.Add(unlock);
 			}
 		}
 	}
@@ -523,23 +523,23 @@ public class main_game : MonoBehaviour {
 		// The index only advances when a message is kept. Removing a message shifts the next one
 		// into slot i. Unrecognized types stay queued for other readers.
 		while(i<sys.app.m_message.Count){
-			s_message cc=sys.app.m_message[i] as s_message;
-			if(cc.m_type=="end_game"){
+			s_message msg=sys.app.m_message[i] as s_message;
+			if(msg.m_type=="end_game"){
 				moto_send(101,0);
 				sys.app.m_message.RemoveAt(i);
-			}else if(cc.m_type=="show_leader"){
+			}else if(msg.m_type=="show_leader"){
 				sys.app.ShowLeaderboard();
 				sys.app.m_message.RemoveAt(i);
-			}else if(cc.m_type=="review"){
+			}else if(msg.m_type=="review"){
 				sys.app.moto_send(8,0);
 				sys.app.m_message.RemoveAt(i);
-			}else if(cc.m_type=="moto_send"){
-				sys.app.moto_send((int)cc.m_ints[0],0);
-				print ((int)cc.m_ints[0]);
+			}else if(msg.m_type=="moto_send"){
+				sys.app.moto_send((int)msg.m_ints[0],0);
+				print ((int)msg.m_ints[0]);
 				// In the Windows editor there is no native side, so the reply is echoed straight
 				// into receive().
 				if(Application.platform==RuntimePlatform.WindowsEditor){
-					receive(((int)cc.m_ints[0]).ToString());
+					receive(((int)msg.m_ints[0]).ToString());
 				}
 				sys.app.m_message.RemoveAt(i);
 			}else{
